@@ -272,6 +272,7 @@ public class mainmenu : MonoBehaviour {
         {
 			GetComponent<AudioSource>().PlayOneShot(Buttonaudiclip, 1);
 			settingPanel.SetActive(true);
+			mainPanel.SetActive(false);
 		}
         if (btn_name == "quitYes")
         {
