@@ -34,7 +34,8 @@ namespace UnityEngine
 
         /// <summary>
         /// The previous scene's objects go with their Invokes and coroutines, the builder runs,
-        /// then each behaviour on an active object gets Awake and OnEnable. Statics stay.
+        /// then each behaviour on an active object gets Awake and OnEnable, and Start before any
+        /// input can reach the scene. Statics stay.
         /// </summary>
         public static void Load(int index)
         {
@@ -50,6 +51,7 @@ namespace UnityEngine
                     Wake(o);
                 }
             }
+            StartNew();
         }
 
         internal static void Wake(GameObject o)
@@ -86,11 +88,7 @@ namespace UnityEngine
         {
             frame++;
             Time.deltaTime = Time.timeScale / 60f;
-            foreach (MonoBehaviour b in Behaviours().Where(b => b.awake && !b.started && b.enabled && b.gameObject.activeInHierarchy))
-            {
-                b.started = true;
-                Send(b, "Start");
-            }
+            StartNew();
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
             {
                 foreach (MonoBehaviour b in Behaviours())
@@ -126,6 +124,15 @@ namespace UnityEngine
             if (pendingLoad >= 0)
             {
                 Load(pendingLoad);
+            }
+        }
+
+        static void StartNew()
+        {
+            foreach (MonoBehaviour b in Behaviours().Where(b => b.awake && !b.started && b.enabled && b.gameObject.activeInHierarchy))
+            {
+                b.started = true;
+                Send(b, "Start");
             }
         }
 
