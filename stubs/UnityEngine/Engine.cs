@@ -147,7 +147,7 @@ namespace UnityEngine
         /// </summary>
         static void Send(MonoBehaviour b, string message)
         {
-            bool due = message == "Awake" || message == "OnEnable" || message == "Start" || b.started;
+            bool due = message == "Awake" || message == "OnEnable" || b.started;
             if (due && b.enabled && b.gameObject.activeInHierarchy && b.GetType().GetMethod(message, Flags, Type.EmptyTypes) != null)
             {
                 Call(b, message);
