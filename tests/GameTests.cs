@@ -97,7 +97,7 @@ public class GameTests
     static int Coins { get { return PlayerPrefs.GetInt("coins"); } }
 
     [Fact]
-    public void M1_StartRestoresTheSavedState()
+    public void StartRestoresTheSavedState()
     {
         PlayerPrefs.SetInt("coins", 450);
         PlayerPrefs.SetInt("level", 2);
@@ -116,7 +116,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M2_NextFromALevelOpensLevelSelection()
+    public void NextFromALevelOpensLevelSelection()
     {
         Play("call mainmenu Truckselection", "call mainmenu levelselection 1", "call GamePlay NextButton", "wait 2");
         Assert.Equal(0, Application.loadedLevel);
@@ -125,7 +125,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M3_PanelsOpenAndBackWalksThemBack()
+    public void PanelsOpenAndBackWalksThemBack()
     {
         Play("call mainmenu Buttons play");
         Assert.Equal("TruckSelectionPanel", Shown("Canvas"));
@@ -144,14 +144,14 @@ public class GameTests
     }
 
     [Fact]
-    public void M4_QuitYesQuits()
+    public void QuitYesQuits()
     {
         Play("call mainmenu Buttons quitYes");
         Assert.True(Engine.quit);
     }
 
     [Fact]
-    public void M5_ArrowsShowOneTruckAndItsButtons()
+    public void ArrowsShowOneTruckAndItsButtons()
     {
         Play("call mainmenu Buttons play", "call mainmenu leftRight right");
         Assert.Equal("Truck2", Shown("Trucks"));
@@ -165,7 +165,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M6_BuyTakesThePriceOrSaysNotEnough()
+    public void BuyTakesThePriceOrSaysNotEnough()
     {
         PlayerPrefs.SetInt("coins", 500);
         Play("call mainmenu Buttons play", "call mainmenu leftRight right", "call mainmenu Buttons Buy");
@@ -188,7 +188,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M7_AFinishedRewardVideoAdds300Coins()
+    public void AFinishedRewardVideoAdds300Coins()
     {
         Play("call mainmenu Buttons Reward");
         Assert.Equal(300, Coins);
@@ -196,7 +196,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M8_SoundSwitchesOffAndOn()
+    public void SoundSwitchesOffAndOn()
     {
         Play("call mainmenu Buttons sound");
         Assert.Equal(1, PlayerPrefs.GetInt("sound"));
@@ -209,7 +209,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M9_RateUsOpensTheStoreAndTheOthersClick()
+    public void RateUsOpensTheStoreAndTheOthersClick()
     {
         Play();
         string output = Type("call mainmenu Buttons rateUs", "call mainmenu Buttons more", "call mainmenu GifSniper");
@@ -218,7 +218,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M10_TruckSelectionKeepsTheShownTruck()
+    public void TruckSelectionKeepsTheShownTruck()
     {
         PlayerPrefs.SetInt("Truck1", 1);
         Play("call mainmenu Buttons play", "call mainmenu leftRight right", "call mainmenu Truckselection");
@@ -228,7 +228,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M11_LevelSelectionLoadsTheLevel()
+    public void LevelSelectionLoadsTheLevel()
     {
         Play("call mainmenu Truckselection", "call mainmenu levelselection 4");
         Assert.Equal(1, Application.loadedLevel);
@@ -236,7 +236,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G1_StartPlacesTheChosenTruckInTheLevel()
+    public void StartPlacesTheChosenTruckInTheLevel()
     {
         PlayerPrefs.SetInt("Truck1", 1);
         Play("call mainmenu Buttons play", "call mainmenu leftRight right", "call mainmenu Truckselection", "call mainmenu levelselection 3", "wait 0.1");
@@ -251,7 +251,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_ParkingSlowlyCompletesTheLevel()
+    public void ParkingSlowlyCompletesTheLevel()
     {
         StartLevel(2);
         Type("set Truck1 RCCCarControllerV2 speed 3", "call PlayerScript OnTriggerStay FinishLine");
@@ -271,7 +271,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_FinishIsCancelledWhenFastAndHiddenOnLeaving()
+    public void FinishIsCancelledWhenFastAndHiddenOnLeaving()
     {
         StartLevel(1);
         Type("set Truck1 RCCCarControllerV2 speed 6", "call PlayerScript OnTriggerStay FinishLine");
@@ -283,7 +283,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_ReplayingALowerLevelKeepsTheSavedLevel()
+    public void ReplayingALowerLevelKeepsTheSavedLevel()
     {
         PlayerPrefs.SetInt("level", 5);
         StartLevel(2);
@@ -293,7 +293,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_HittingTheEnvironmentFailsTheLevel()
+    public void HittingTheEnvironmentFailsTheLevel()
     {
         StartLevel(1);
         string output = Type("call PlayerScript OnCollisionEnter environment");
@@ -304,7 +304,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_TheFailPanelStopsTimeAndShowsOnce()
+    public void TheFailPanelStopsTimeAndShowsOnce()
     {
         StartLevel(1);
         string output = Type("call GamePlay GameFailPanel");
@@ -316,7 +316,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G4_APanelPointShowsTheStopText()
+    public void APanelPointShowsTheStopText()
     {
         StartLevel(1);
         Type("call PlayerScript OnTriggerEnter PannelPoint");
@@ -324,7 +324,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G5_RollPointsPushTheRollers()
+    public void RollPointsPushTheRollers()
     {
         StartLevel(1);
         Type("wait 2", "call PlayerScript OnTriggerStay RollPoint1", "call PlayerScript OnTriggerStay RollPoint2",
@@ -336,7 +336,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_PauseAndResume()
+    public void PauseAndResume()
     {
         StartLevel(1);
         Type("call GamePlay GamePauseButton");
@@ -348,7 +348,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G7_TheGearFollowsTheSlider()
+    public void TheGearFollowsTheSlider()
     {
         StartLevel(1);
         Type("set GearSlider Slider value 1", "call GamePlay SwitchGear");
@@ -358,7 +358,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_RestartReloadsAndMainMenuLeaves()
+    public void RestartReloadsAndMainMenuLeaves()
     {
         StartLevel(1);
         Type("call PlayerScript OnTriggerEnter FailPoint", "call GamePlay Restart", "wait 0.1");
@@ -370,7 +370,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_WorkersWalkTheirWaypointsAround()
+    public void WorkersWalkTheirWaypointsAround()
     {
         StartLevel(1);
         Movementpoints worker = Find("Worker1").GetComponent<Movementpoints>();
@@ -389,7 +389,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_PassingNearAnyWaypointJumpsToTheNext()
+    public void PassingNearAnyWaypointJumpsToTheNext()
     {
         StartLevel(1);
         Movementpoints worker = Find("Worker1").GetComponent<Movementpoints>();
