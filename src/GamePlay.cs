@@ -10,7 +10,7 @@ public class GamePlay : MonoBehaviour
     /// This starts true and is never set back, so the fail sound, panel and ads run at most once
     /// per scene load.
     /// </summary>
-    bool isgameover = true;
+    bool canFail = true;
     public GameObject[] gearSwitch;
     public GameObject gearSwitchButton;
     public Slider gearSwitchSlider;
@@ -129,9 +129,9 @@ public class GamePlay : MonoBehaviour
     }
     public void GameFailPanel()
     {
-        if (isgameover)
+        if (canFail)
         {
-            isgameover = false;
+            canFail = false;
             audio.PlayOneShot(failaudiclip, 1f);
             print("levle fail");
 			ADManager.Instance.OpenAd ("level_fail");
