@@ -426,7 +426,7 @@ public class mainmenu : MonoBehaviour {
         }
     }
 
-    public void leftRight(string indx)
+    public void leftRight(string direction)
     {
         // Every arrow press asks again whether a reward ad is ready.
         IsAdready(null);
@@ -451,12 +451,12 @@ public class mainmenu : MonoBehaviour {
                 lockButton2.gameObject.SetActive(false);
             }
         }
-        if (indx == "right")
+        if (direction == "right")
         {
             audio.PlayOneShot(Buttonaudiclip, 1);
             index = index + 1;
         }
-        else if (indx == "left")
+        else if (direction == "left")
         {
             audio.PlayOneShot(Buttonaudiclip, 1);
             index = index - 1;
